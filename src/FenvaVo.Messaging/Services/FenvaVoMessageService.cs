@@ -56,7 +56,7 @@ namespace FenvaVo.Messaging.Services
             var authHeader = System.Net.Http.Headers.AuthenticationHeaderValue.Parse($"Token {apiKey}");
             client.DefaultRequestHeaders.Authorization = authHeader;
 
-            url = "https://api.sms.to/sms/" + url;
+            url = (Environment.GetEnvironmentVariable("SMSTO_API_URL") ?? "https://api.sms.to/sms/") + url;
             var response = await client.PostAsync(url, content);
             var responseString = await response.Content.ReadAsStringAsync();
 
