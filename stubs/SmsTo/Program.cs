@@ -33,21 +33,30 @@ static async Task<IResult> Accept(String route, HttpRequest request)
 
     var body = await JsonNode.ParseAsync(request.Body);
     var nested = route == "personalised" || route == "schedule";
-    var source = nested ? body?["messages"] : body;
+    var messages = nested ? (body?["messages"] as JsonArray ?? new JsonArray()).ToArray() : new[] { body };
     var prefix = nested ? "messages." : "";
-    var text = Text(source, "message");
-    var to = route == "campaigns"
-        ? (body?["to"] as JsonArray ?? new JsonArray()).Select(number => number?.ToString()).ToArray()
-        : new[] { Text(source, "to") };
     var scheduledFor = Text(body, "scheduled_for");
 
-    if (text == null)
+    if (messages.Length == 0)
     {
-        return Fail(422, prefix + "message is required");
+        return Fail(422, "messages is required");
     }
-    if (to.Length == 0 || to.Any(String.IsNullOrEmpty))
+    var sends = new List<(String To, String Text)>();
+    foreach (var source in messages)
     {
-        return Fail(422, prefix + "to is required");
+        var text = Text(source, "message");
+        var to = route == "campaigns"
+            ? (source?["to"] as JsonArray ?? new JsonArray()).Select(number => number?.ToString()).ToArray()
+            : new[] { Text(source, "to") };
+        if (text == null)
+        {
+            return Fail(422, prefix + "message is required");
+        }
+        if (to.Length == 0 || to.Any(String.IsNullOrEmpty))
+        {
+            return Fail(422, prefix + "to is required");
+        }
+        sends.AddRange(to.Select(number => (number, text)));
     }
     if (route == "schedule" && scheduledFor == null)
     {
@@ -55,16 +64,16 @@ static async Task<IResult> Accept(String route, HttpRequest request)
     }
 
     var id = Guid.NewGuid().ToString();
-    var when = route == "schedule" ? $" at {scheduledFor} {Text(body["timezone"], "Id")}".TrimEnd() : "";
-    foreach (var number in to)
+    var when = route == "schedule" ? $" at {scheduledFor} {Text(body, "timezone")}".TrimEnd() : "";
+    foreach (var send in sends)
     {
-        Console.WriteLine($"{route} {id} from {Text(body, "sender_id")} to {number}{when}: {text}");
+        Console.WriteLine($"{route} {id} from {Text(body, "sender_id")} to {send.To}{when}: {send.Text}");
     }
 
     return route switch
     {
         "sms" or "flash" => Results.Json(new { success = true, message = "Message queued", message_id = id }),
-        "campaigns" => Results.Json(new { success = true, message = $"{to.Length} messages queued", campaign_id = id }),
+        "campaigns" => Results.Json(new { success = true, message = $"{sends.Count} messages queued", campaign_id = id }),
         _ => Results.Json(new { success = true, message = route == "schedule" ? "Message scheduled" : "Message queued" }),
     };
 }

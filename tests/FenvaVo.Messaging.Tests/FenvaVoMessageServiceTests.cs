@@ -115,12 +115,14 @@ namespace FenvaVo.Messaging.Tests
         public async Task PersonalisedMessageIsPostedToPersonalised()
         {
             var answered = Answer("{\"success\":true,\"message\":\"Personalised queued\"}");
-            var response = await service.SendAsync(ApiKey, new PersonalisedMessageRequest { Messages = new PersonalisedMessage { Message = "Hi Ann", To = "+15550000005" }, SenderId = "SMS.to", CallbackUrl = "http://example.test/p" });
+            var response = await service.SendAsync(ApiKey, new PersonalisedMessageRequest { Messages = new[] { new PersonalisedMessage { Message = "Hi Ann", To = "+15550000005" }, new PersonalisedMessage { Message = "Hi Bob", To = "+15550000007" } }, SenderId = "SMS.to", CallbackUrl = "http://example.test/p" });
             await answered;
 
             AssertPosted("/sms/personalised", "SMS.to", "http://example.test/p");
-            Assert.Equal("Hi Ann", (String)body["messages"]["message"]);
-            Assert.Equal("+15550000005", (String)body["messages"]["to"]);
+            Assert.Equal("Hi Ann", (String)body["messages"][0]["message"]);
+            Assert.Equal("+15550000005", (String)body["messages"][0]["to"]);
+            Assert.Equal("Hi Bob", (String)body["messages"][1]["message"]);
+            Assert.Equal("+15550000007", (String)body["messages"][1]["to"]);
             Assert.True(response.Success);
             Assert.Equal("Personalised queued", response.Message);
         }
@@ -130,13 +132,16 @@ namespace FenvaVo.Messaging.Tests
         {
             var when = new DateTime(2026, 12, 24, 9, 30, 0);
             var answered = Answer("{\"success\":true,\"message\":\"Message scheduled\"}");
-            var response = await service.SendAsync(ApiKey, new ScheduledMessageRequest { Messages = new ScheduledMessage { Message = "Later", To = "+15550000006" }, ScheduledFor = when, SenderId = "SMS.to", CallbackUrl = "http://example.test/s" });
+            var response = await service.SendAsync(ApiKey, new ScheduledMessageRequest { Messages = new[] { new ScheduledMessage { Message = "Later", To = "+15550000006" }, new ScheduledMessage { Message = "Later too", To = "+15550000008" } }, ScheduledFor = when, Timezone = TimeZoneInfo.Utc, SenderId = "SMS.to", CallbackUrl = "http://example.test/s" });
             await answered;
 
             AssertPosted("/sms/schedule", "SMS.to", "http://example.test/s");
-            Assert.Equal("Later", (String)body["messages"]["message"]);
-            Assert.Equal("+15550000006", (String)body["messages"]["to"]);
+            Assert.Equal("Later", (String)body["messages"][0]["message"]);
+            Assert.Equal("+15550000006", (String)body["messages"][0]["to"]);
+            Assert.Equal("Later too", (String)body["messages"][1]["message"]);
+            Assert.Equal("+15550000008", (String)body["messages"][1]["to"]);
             Assert.Equal(when, (DateTime)body["scheduled_for"]);
+            Assert.Equal(TimeZoneInfo.Utc.Id, (String)body["timezone"]);
             Assert.True(response.Success);
             Assert.Equal("Message scheduled", response.Message);
         }

@@ -5,7 +5,7 @@ namespace FenvaVo.Messaging.Models.Personalised
     public class PersonalisedMessageRequest
     {
         [JsonProperty("messages")]
-        public PersonalisedMessage Messages { get; set; }
+        public PersonalisedMessage[] Messages { get; set; }
 
         [JsonProperty("sender_id")]
         public string SenderId { get; set; }
